@@ -1,0 +1,21 @@
+using UnityEngine;
+using ArabicSupport;
+
+public class SetArabicTextExample : MonoBehaviour
+{
+    public string text;
+    
+    // Use this for initialization
+    void Start()
+    {
+        gameObject.guiText.text = "This sentence (wrong display):\n" +
+            text +
+            "\n\nWill appear correctly as:\n" +
+            ArabicFixer.Fix(text, false, false);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
