@@ -132,11 +132,15 @@ public class CommonData : MonoBehaviour {
         yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame(); 
 		yield return new WaitForSeconds(1f);
+		Launcher_PlayerPrefsManager.EnterFirstTime();
 		Application.LoadLevel(1);
 	}
 
 	public void setPlatformBehaviour()
     {
+		if (Platform.PC() && !(Launcher_PlayerPrefsManager.HasKeyCode() && Launcher_PlayerPrefsManager.HasKeyCodeHash()))
+			KeyCodeWindowActivity.instance.init();
+		else
 		RequestLoadLoaderScene();
         HideLoading();
     }

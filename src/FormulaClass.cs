@@ -1,0 +1,4 @@
+public class FormulaClass
+{
+    public string expression;
+}
