@@ -28,6 +28,5 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 delta;
-        public Vector2 position;
     }
 }

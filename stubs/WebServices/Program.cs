@@ -38,6 +38,7 @@ public static class WebServicesServer
         LoadSettings();
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://localhost:" + port + "/");
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
         new Thread(() => Serve(listener)) { IsBackground = true }.Start();
         return listener;
