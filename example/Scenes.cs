@@ -189,5 +189,10 @@ public static class Scenes
         v.teeth_group_anim = group("teeth_group_anim", body);
         v.mouth_group_anim = group("mouth_group_anim", body);
         v.circulation_group_anim = group("circulation_group_anim", body);
+        // Nothing is shown until a system is loaded.
+        foreach (GameObject g in new[] { v.digestive_system_group, v.respiratory_system_group, v.skeletal_system_group, v.muscular_system_group,
+            v.circulatory_system_group, v.excretory_system_group, v.central_nervous_system_group, v.reproductive_boy_system_group,
+            v.reproductive_girl_system_group, v.teeth_group_anim, v.mouth_group_anim, v.circulation_group_anim })
+            g.SetActive(false);
     }
 }

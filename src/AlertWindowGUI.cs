@@ -35,11 +35,13 @@ public class AlertWindowGUI : Gui
     public void showAcceptBtn(bool show)
     {
         _showAccept = show;
+        if (_alertText.gameObject.activeSelf) acceptButton.SetActive(show);
     }
 
     public void showCancelBtn(bool show)
     {
         _showCancel = show;
+        if (_alertText.gameObject.activeSelf) cancelButton.SetActive(show);
     }
 
     public void setAcceptBtnFunction(Activity act, string fn)

@@ -97,7 +97,7 @@ public class CommonData : MonoBehaviour {
 			
 			if (timeLimitVersion <= 0 && !_stoppedCoroutine){
 					_stoppedCoroutine = true;
-					StopCoroutine("serverVersionWebservice");
+					StopCoroutine("checkVersionWithServer");
 		            Debug.LogError("Timeout: Lanzamos app");
 					setPlatformBehaviour();
 					HideLoading();

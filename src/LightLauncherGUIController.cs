@@ -13,7 +13,7 @@ public class LightLauncherGUIController : MonoBehaviour
     {
         CommonData.instance.ShowLoading = new CommonData.Delegate(ShowLoading);
         CommonData.instance.HideLoading = new CommonData.Delegate(HideLoading);
-        StartCoroutine(CommonData.instance.checkVersionWithServer());
+        CommonData.instance.StartCoroutine("checkVersionWithServer");
     }
 
     void ShowLoading()

@@ -74,7 +74,7 @@ public class MathFunctions
 			return min_y;
 		}else if(x<threshold_x){
 			return min_y+(threshold_y-min_y)/(threshold_x-min_x)*(x-min_x);
-		}else if(x>threshold_x && x<max_x){
+		}else if(x>=threshold_x && x<max_x){
 			return threshold_y+(max_y-threshold_y)/(max_x-threshold_x)*(x-threshold_x);
 		}else{
 			return max_y;

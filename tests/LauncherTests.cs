@@ -1,15 +1,166 @@
+using System;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class LauncherTests : EngineTest
 {
+    static bool Shown(string name) { return GameObject.Find(name) != null; }
+    static bool MainScene() { return Shown("MainActivity"); }
+
+    void WaitLog(string text, float seconds = 5) { Assert.True(Host.RunUntil(() => Log.Contains(text), seconds), "no log: " + text); }
+
     [Fact]
     public void UpToDateVersionGoesOnToTheMainScene()
     {
         StartWebServices();
         Host.LoadScene(0);
-        Assert.True(Host.RunUntil(() => GameObject.Find("MainActivity") != null, 8));
-        Assert.Contains("Estas actualizado", Log);
+        Host.Frame();
+        Assert.True(Shown("LoadingWindowGUI/Icon"));
+        WaitLog("Estas actualizado");
+        Assert.False(Shown("LoadingWindowGUI/Icon"));
+        Assert.True(Host.RunUntil(MainScene, 8));
         Assert.Equal(1, PlayerPrefs.GetInt("IsFirstTime"));
+    }
+
+    [Fact]
+    public void OptionalUpdateOpensTheStoreOrGoesOnLater()
+    {
+        StartWebServices();
+        Host.LoadScene(0);
+        CommonData.instance.CurrentVersion = "1.0.5";
+        Assert.True(Host.RunUntil(() => Shown("LaterButton"), 5));
+        Assert.Contains("Actualización opcional", Log);
+        Assert.False(Shown("LoadingWindowGUI/Icon"));
+        Assert.True(Host.Click(GameObject.Find("UpdateButton")));
+        Assert.Contains("OpenURL: " + CommonData.instance.androidStore_URL, Log);
+        Assert.True(Host.Click(GameObject.Find("LaterButton")));
+        Assert.False(Shown("UpdateButton"));
+        Assert.True(Host.RunUntil(MainScene, 5));
+    }
+
+    [Fact]
+    public void ObligatoryUpdateHasNoLater()
+    {
+        StartWebServices();
+        Host.LoadScene(0);
+        CommonData.instance.CurrentVersion = "0.9";
+        CommonData.instance.platform = CommonData.platform_Types.PC_WIN;
+        Assert.True(Host.RunUntil(() => Shown("UpdateButton"), 5));
+        Assert.Contains("Actualización obligatoria", Log);
+        Assert.False(Shown("LaterButton"));
+        Host.Click(GameObject.Find("UpdateButton"));
+        Assert.Contains("OpenURL: " + CommonData.instance.download_web, Log);
+        LightUpdateWindowActivity.instance.SendMessage("later");
+        Assert.True(Shown("UpdateButton"));
+    }
+
+    [Fact]
+    public void InvalidHashIsLoggedAndTheLaunchStops()
+    {
+        StartWebServices();
+        Host.LoadScene(0);
+        CommonData.instance.platform = CommonData.platform_Types.PC_MAC; // idPlatform is clamped to 4, the hash keeps 5
+        WaitLog("Error: invalid hash");
+        Assert.True(Shown("LoadingWindowGUI/Icon"));
+        Assert.False(Shown("UpdateButton"));
+    }
+
+    [Fact]
+    public void ErrorStatusIsLoggedAndTheLaunchStops()
+    {
+        using HttpListener server = LauncherNet.Listen("{\"status\":\"422\"}");
+        Host.LoadScene(0);
+        WaitLog("Error: Error check version ERROR: 422");
+        Assert.True(Shown("LoadingWindowGUI/Icon"));
+    }
+
+    [Fact]
+    public void NoConnectionGoesOn()
+    {
+        LauncherNet.Closed();
+        Host.LoadScene(0);
+        Assert.True(Host.RunUntil(MainScene, 8));
+        Assert.Contains("Error en la conexion cliente->WebService", Log);
+    }
+
+    [Fact]
+    public void NoAnswerIn5SecondsGoesOnAndALateAnswerIsIgnored()
+    {
+        Application.platform = RuntimePlatform.WindowsPlayer;
+        using HttpListener server = LauncherNet.Listen("{\"status\":\"200\",\"response\":\"2\"}", null, 6500);
+        Host.Frame(); // Time.deltaTime counts from now, as at a real start
+        Stopwatch watch = Stopwatch.StartNew();
+        Host.LoadScene(0);
+        WaitLog("Error: Timeout", 8);
+        Assert.InRange(watch.Elapsed.TotalSeconds, 4.9, 7);
+        Assert.Contains("PANTALLA DE CODIGO", Log);
+        Host.Run(3);
+        Assert.DoesNotContain("Actualización obligatoria", Log);
+    }
+
+    [Fact]
+    public void LauncherPreferencesSurviveARestart()
+    {
+        Assert.True(Launcher_PlayerPrefsManager.IsFirstTime());
+        Assert.False(Launcher_PlayerPrefsManager.HasKeyCode() || Launcher_PlayerPrefsManager.HasKeyCodeHash());
+        Launcher_PlayerPrefsManager.SetMac("0A:1B:2C:3D:4E:5F");
+        Launcher_PlayerPrefsManager.SetKeyCode("CODE");
+        Launcher_PlayerPrefsManager.SetKeyCodeHash("hash");
+        Launcher_PlayerPrefsManager.EnterFirstTime();
+        Launcher_PlayerPrefsManager.SetConfigCountExercises(7, Launcher_PreloadAd.CampaignState.DISABLED);
+        Launcher_PlayerPrefsManager.SetViewDayOfYear(7, 123);
+        Host.Reset();
+        Assert.Equal("0A:1B:2C:3D:4E:5F", Launcher_PlayerPrefsManager.GetMac());
+        Assert.True(Launcher_PlayerPrefsManager.HasKeyCode() && Launcher_PlayerPrefsManager.HasKeyCodeHash());
+        Assert.False(Launcher_PlayerPrefsManager.IsFirstTime());
+        Assert.Equal(Launcher_PreloadAd.CampaignState.DISABLED, Launcher_PlayerPrefsManager.GetCampaignState(7));
+        Assert.Equal(123, Launcher_PlayerPrefsManager.GetViewDayOfYear(7));
+        Assert.Equal(Launcher_PreloadAd.CampaignState.ENABLED, Launcher_PlayerPrefsManager.GetCampaignState(8));
+    }
+
+    [Fact]
+    public void MacAddressComesFromTheAndroidStandIn()
+    {
+        Host.LoadScene(0);
+        string mac = CommonData.instance.ReturnMacAddress();
+        Assert.Matches("^([0-9A-F]{2}:){5}[0-9A-F]{2}$", mac);
+        Assert.Equal(mac, CommonData.instance.ReturnMacAddress());
+    }
+}
+
+// Loopback only: a free port, and a tiny listener WebServices points at that gives one answer to all but silentPath (none when null).
+static class LauncherNet
+{
+    public static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    public static void Closed() { WebServices.baseURL = "http://localhost:" + FreePort() + "/"; }
+
+    public static HttpListener Listen(string answer, string silentPath = null, int delay = 0)
+    {
+        string url = "http://localhost:" + FreePort() + "/";
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add(url);
+        listener.Start();
+        WebServices.baseURL = url;
+        byte[] body = Encoding.UTF8.GetBytes((answer ?? "").Replace("{url}", url));
+        if (answer != null)
+            new Thread(() =>
+            {
+                try { while (true) { HttpListenerContext c = listener.GetContext(); if (c.Request.Url.AbsolutePath == silentPath) continue; Thread.Sleep(delay); c.Response.OutputStream.Write(body, 0, body.Length); c.Response.Close(); } }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+        return listener;
     }
 }

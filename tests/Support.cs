@@ -30,6 +30,7 @@ public abstract class EngineTest : IDisposable
                     f.SetValue(null, null);
         typeof(CommonData).GetField("created", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         Scenes.Register();
+        Host.Frame();
         Console.SetOut(output);
     }
 
