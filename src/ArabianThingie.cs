@@ -3,12 +3,14 @@ using ArabicSupport;
 
 public class ArabianThingie : MonoBehaviour
 {
+    public static string Fix(string text)
+    {
+        return AppPlayerPrefs.language == "AR" ? ArabicFixer.Fix(text) : text;
+    }
+
     public void ForceFix()
     {
-        if (AppPlayerPrefs.language == "AR")
-        {
-            UILabel label = GetComponent<UILabel>();
-            label.text = ArabicFixer.Fix(label.text);
-        }
+        UILabel label = GetComponent<UILabel>();
+        label.text = Fix(label.text);
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ArabicSupport;
 
 public class OptionsGUI : Gui
 {
@@ -71,8 +70,7 @@ public class OptionsGUI : Gui
 
     private string getText(string key)
     {
-        string text = Language.Get(key, languageSheetOptions);
-        return AppPlayerPrefs.language == "AR" ? ArabicFixer.Fix(text) : text;
+        return ArabianThingie.Fix(Language.Get(key, languageSheetOptions));
     }
 
     public void SetButtonsLanguage(GameObject target, string es, string en, string ar, string el, string ptBr)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ArabicSupport;
 
 public class PopupActivity : Activity
 {
@@ -42,7 +41,7 @@ public class PopupActivity : Activity
 
     public void ShowPopupOneButton(string text, GameObject target, string method, bool fixArabic)
     {
-        _popupText.text = (fixArabic && AppPlayerPrefs.language == "AR") ? ArabicFixer.Fix(text) : text;
+        _popupText.text = fixArabic ? ArabianThingie.Fix(text) : text;
         _popupButton.target = target;
         _popupButton.message = method;
         init();

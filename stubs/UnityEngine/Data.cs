@@ -18,7 +18,6 @@ namespace UnityEngine
         {
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
         }
 
         static Store store;
@@ -41,23 +40,14 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "") { string v; return prefs.strings.TryGetValue(key, out v) ? v : defaultValue; }
         public static int GetInt(string key, int defaultValue = 0) { int v; return prefs.ints.TryGetValue(key, out v) ? v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { float v; return prefs.floats.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetString(string key, string value) { DeleteKey(key); prefs.strings[key] = value; Save(); }
         public static void SetInt(string key, int value) { DeleteKey(key); prefs.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { DeleteKey(key); prefs.floats[key] = value; Save(); }
-        public static bool HasKey(string key) { return prefs.strings.ContainsKey(key) || prefs.ints.ContainsKey(key) || prefs.floats.ContainsKey(key); }
+        public static bool HasKey(string key) { return prefs.strings.ContainsKey(key) || prefs.ints.ContainsKey(key); }
 
         public static void DeleteKey(string key)
         {
             prefs.strings.Remove(key);
             prefs.ints.Remove(key);
-            prefs.floats.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
         }
 
         public static void Save()

@@ -100,7 +100,6 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects.ToArray()) destroy(go);
-            objects.Clear();
             pendingAwake.Clear();
             startQueue.Clear();
             routines.Clear();
@@ -288,7 +287,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
     }
 
@@ -301,7 +299,6 @@ namespace UnityEngine
         public static Vector3 acceleration { get; set; }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
 
         public static bool GetKeyDown(string name)
         {
@@ -328,7 +325,7 @@ namespace UnityEngine
         public static void SetMouseButton(int button, bool isDown) { next[button] = isDown; }
         public static void SetTouches(params Vector2[] positions)
         {
-            touches = positions.Select((p, i) => new Touch { fingerId = i, position = p }).ToArray();
+            touches = positions.Select(p => new Touch { position = p }).ToArray();
         }
 
         internal static void beginFrame()
