@@ -64,7 +64,7 @@ public static class Scenes
         key.titleGame = label("Title", window);
         key.uitexture = add("Icon", window, typeof(UITexture)).GetComponent<UITexture>();
         key.keyCodeInput = add("KeyCodeInput", window, typeof(UIInput), typeof(BoxCollider)).GetComponent<UIInput>();
-        label("Label", key.keyCodeInput.gameObject);
+        key.keyCodeInput.label = label("Label", key.keyCodeInput.gameObject);
         key.enterButtonLabel = button("EnterButton", window, typeof(ButtonSendMessage)).transform.GetChild(0).GetComponent<UILabel>();
         key.licenseTextDesc = add("Description", window, typeof(UILabel), typeof(ArabianThingie)).GetComponent<UILabel>();
         key.languageLabel = label("LanguageLabel", window);

@@ -30,7 +30,9 @@ public class ARManager : MonoBehaviour
     public bool DownloadMarker = false;
 
     private GameObject _objectAttach = null;
-    private Transform _origTransform;
+    private Vector3 _origPosition;
+    private Quaternion _origRotation;
+    private Vector3 _origScale;
     private Vector3 _positionToAttach;
     private bool _IOSARPermissions = false;
 
@@ -134,7 +136,9 @@ public class ARManager : MonoBehaviour
         if (objectAttach != null)
         {
             _objectAttach = objectAttach;
-            _origTransform = objectAttach.transform;
+            _origPosition = objectAttach.transform.position;
+            _origRotation = objectAttach.transform.rotation;
+            _origScale = objectAttach.transform.localScale;
 
             _offsetCardMarker = yOffsetCard;
             _offsetUDTMarker = yOffsetUDT;
@@ -236,9 +240,9 @@ public class ARManager : MonoBehaviour
         if(_objectAttach != null)
         {
             _objectAttach.transform.parent = null;
-            _objectAttach.transform.position = _origTransform.position;
-            _objectAttach.transform.localScale = _origTransform.localScale;
-            _objectAttach.transform.rotation = _origTransform.rotation;
+            _objectAttach.transform.position = _origPosition;
+            _objectAttach.transform.localScale = _origScale;
+            _objectAttach.transform.rotation = _origRotation;
             _udtMarker = null;
         }
     }

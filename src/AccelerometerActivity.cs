@@ -91,20 +91,19 @@ public class AccelerometerActivity : Activity {
 					StartCoroutine( CounterBlockFeedback() );
 				}
 			}
-			if( !_isBlocked ) {
-				float absZ = System.Math.Abs(System.Math.Abs(accelerometerCurValues.z) - 1f);
-				if ( absZ < 0.1f || absZ > 0.75f ) {
-						// Horizontal movement
-					if (isTilted && OnTiltOff != null)
-						OnTiltOff();
-					isTilted = false;
-				}
-				else {
-						// Vertical movement
-					if (!isTilted && OnTiltOn != null)
-						OnTiltOn();
-					isTilted = true;
-				}
+			if( _isBlocked ) { _accelerometerPrevValues = accelerometerCurValues; return; }
+			float absZ = System.Math.Abs(System.Math.Abs(accelerometerCurValues.z) - 1f);
+			if ( absZ < 0.1f || absZ > 0.75f ) {
+					// Horizontal movement
+				if (isTilted && OnTiltOff != null)
+					OnTiltOff();
+				isTilted = false;
+			}
+			else {
+					// Vertical movement
+				if (!isTilted && OnTiltOn != null)
+					OnTiltOn();
+				isTilted = true;
 			}
 				
 				// Make current value the previous for next time comparison			

@@ -53,6 +53,18 @@ public class MainActivity : Activity
         return true;
     }
 
+    public override void freeze()
+    {
+        _mainToolbarGUI_Control.freeze();
+        base.freeze();
+    }
+
+    public override void unfreeze()
+    {
+        base.unfreeze();
+        _mainToolbarGUI_Control.unfreeze();
+    }
+
     private void learnButton()
     {
         ActivityManager.getInstance().popAll();

@@ -4,16 +4,13 @@ using UnityEngine.UI;
 public class ScrollRectSnapValuesMoreGames : MonoBehaviour
 {
     public float coverWidth = 1110f;
-    public bool dragging = false;
 
     public void OnDrag()
     {
-        dragging = true;
     }
 
     public void DragEnd()
     {
-        dragging = false;
         Transform content = GetComponent<ScrollRect>().content;
         Vector3 position = content.localPosition;
         content.localPosition = new Vector3(Mathf.Round(position.x / coverWidth) * coverWidth, position.y, position.z);

@@ -11,7 +11,6 @@ public class SoundManagerActivity : Activity
 
     void Awake()
     {
-        ActivityManager.getInstance().addActivityToExceptionList(this);
         toggle = Resources.Load<AudioClip>("Sounds/toggle");
         button = Resources.Load<AudioClip>("Sounds/button");
         back = Resources.Load<AudioClip>("Sounds/back");

@@ -459,6 +459,7 @@ public class Visor_Manager : MonoBehaviour
         {
             removeAllLinkedSystem();
         }
+        manageCommon_groups();
     }
 
     public void addLinkedSystem(AnatomySharedData.TYPE_SYSTEM tSystem)
@@ -543,6 +544,7 @@ public class Visor_Manager : MonoBehaviour
         {
             listLinkedSystems[i].enableObjects(false);
         }
+        manageCommon_groups();
     }
 
     public void SwitchArabicBoy()

@@ -1,4 +1,4 @@
-// Stand-in for ArabicSupport (Arabic text fixer): plain visual order, no letter shaping.
+// Stand-in for ArabicSupport (Arabic text fixer): right-to-left visual order for lines with Arabic letters, no letter shaping.
 using System;
 using System.Text;
 
@@ -24,10 +24,24 @@ namespace ArabicSupport
                     sb.Append(useHinduNumbers && c >= '0' && c <= '9' ? (char)('\u0660' + (c - '0')) : c);
                 }
                 char[] chars = sb.ToString().ToCharArray();
+                if (Array.FindIndex(chars, IsArabicLetter) < 0) continue;
                 Array.Reverse(chars);
+                // Numbers and Latin words read left to right: each run keeps its order.
+                for (int start = 0; start < chars.Length; start++)
+                {
+                    int end = start;
+                    while (end < chars.Length && char.IsLetterOrDigit(chars[end]) && !IsArabicLetter(chars[end])) end++;
+                    Array.Reverse(chars, start, end - start);
+                    start = end;
+                }
                 lines[l] = new string(chars);
             }
             return string.Join("\n", lines);
+        }
+
+        static bool IsArabicLetter(char c)
+        {
+            return c >= '\u0600' && c <= '\u06FF' && char.IsLetter(c);
         }
     }
 }

@@ -18,12 +18,7 @@ public static class Language
 
     public static void SwitchLanguage(string code)
     {
-        SwitchLanguage((LanguageCode)Enum.Parse(typeof(LanguageCode), code));
-    }
-
-    public static void SwitchLanguage(LanguageCode code)
-    {
-        PlayerPrefs.SetString(prefsKey, code.ToString());
+        PlayerPrefs.SetString(prefsKey, ((LanguageCode)Enum.Parse(typeof(LanguageCode), code)).ToString());
     }
 
     public static string Get(string key, string sheet)

@@ -23,6 +23,7 @@ public class UIInput : MonoBehaviour
     public Color caretColor;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public bool isSelected { get; set; }
+    public UILabel label;
     private string mValue = string.Empty;
 
     public string value
@@ -32,6 +33,7 @@ public class UIInput : MonoBehaviour
         {
             if (value == mValue) return;
             mValue = value;
+            if (label != null) label.text = value;
             EventDelegate.Execute(onChange);
         }
     }

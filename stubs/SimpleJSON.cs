@@ -39,13 +39,7 @@ namespace SimpleJSON
 
         public int Count
         {
-            get
-            {
-                if (element.ValueKind == JsonValueKind.Array) return element.GetArrayLength();
-                int n = 0;
-                if (element.ValueKind == JsonValueKind.Object) foreach (JsonProperty p in element.EnumerateObject()) n++;
-                return n;
-            }
+            get { return element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : 0; }
         }
 
         public string Value

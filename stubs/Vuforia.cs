@@ -11,7 +11,7 @@ namespace Vuforia
 
     public class TrackableBehaviour : MonoBehaviour
     {
-        public enum Status { NOT_FOUND, UNKNOWN, UNDEFINED, DETECTED, TRACKED, EXTENDED_TRACKED }
+        public enum Status { NOT_FOUND, DETECTED, TRACKED }
 
         public Status CurrentStatus { get; private set; }
         private List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();

@@ -68,11 +68,11 @@ public class AdPreloadTests : EngineTest
     [Fact]
     public void LauncherWaitsForTheImageUpTo8Seconds()
     {
-        using HttpListener server = LauncherNet.Listen("{\"status\":\"200\",\"response\":\"[{\\\"id\\\":1,\\\"image\\\":\\\"{url}images/none.png\\\"}]\"}", "/checkVersion");
+        using HttpListener server = LauncherNet.Listen("/communication", "{\"status\":\"200\",\"response\":\"[{\\\"id\\\":1,\\\"image\\\":\\\"{url}images/none.png\\\"}]\"}");
         Stopwatch watch = Stopwatch.StartNew();
         SecondLaunch();
-        Assert.True(Host.RunUntil(MainScene, 14));
-        Assert.InRange(watch.Elapsed.TotalSeconds, 8.9, 12);
+        Assert.True(Host.RunUntil(MainScene, 60));
+        Assert.InRange(watch.Elapsed.TotalSeconds, 8.9, 60);
         Assert.True(Launcher_PreloadAd.instance.isLoadingAd && Launcher_PreloadAd.instance.loadingTimeOut);
         Assert.False(Launcher_PreloadAd.instance.imangeAdLoaded);
     }

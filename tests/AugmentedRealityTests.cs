@@ -70,7 +70,9 @@ public class AugmentedRealityTests : EngineTest
     {
         ARManager ar = Scene();
         GameObject model = new GameObject("Model");
-        ar.SetupAR(model, 0.5f, 0.2f, 2, 3);
+        model.transform.position = new Vector3(4, 5, 6);
+        model.transform.rotation = Quaternion.Euler(0, 45, 0);
+        ar.SetupAR(model, 0.1f, 0.3f, 1, 0.5f);
         Host.Click(GameObject.Find("UDTButton"));
         Host.Frame();
         Assert.Null(model.transform.parent);
@@ -78,10 +80,13 @@ public class AugmentedRealityTests : EngineTest
         Host.Frame();
         GameObject marker = GameObject.Find("/marker1");
         Assert.Same(marker.transform, model.transform.parent);
-        Assert.Equal(new Vector3(0, 0.2f, 0), model.transform.localPosition);
-        Assert.Equal(new Vector3(3, 3, 3), model.transform.localScale);
+        Assert.Equal(new Vector3(0, 0.3f, 0), model.transform.localPosition);
+        Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), model.transform.localScale);
         ar.HandlerUDTTarget.RemoveTarget();
         Assert.True(marker == null && model != null && model.transform.parent == null);
+        Assert.Equal(new Vector3(4, 5, 6), model.transform.position);
+        Assert.Equal(Quaternion.Euler(0, 45, 0), model.transform.rotation);
+        Assert.Equal(Vector3.one, model.transform.localScale);
         Host.Click(GameObject.Find("UDTButton"));
         Host.Frame();
         Assert.Null(model.transform.parent);

@@ -54,7 +54,7 @@ public class KeyCodeWindowTests : EngineTest
         Host.Frame();
         Assert.DoesNotContain("Verificando codigo", Log);
         Assert.Equal("Incorrect code", Send("abc-123"));
-        Assert.Equal("ABC-123", input.value);
+        Assert.Equal("ABC-123", Find<UILabel>("KeyCodeInput/Label").text);
         Assert.Contains("Verificando codigo", Log);
         Type("xyz");
         Host.Run(1f);
@@ -71,8 +71,8 @@ public class KeyCodeWindowTests : EngineTest
     public void LicenceErrorsShowTheirPopups()
     {
         OpenWindow();
-        using (LauncherNet.Listen("{\"status\":\"420\"}")) Assert.Equal("Code limit reached", Send("a1"));
-        using (LauncherNet.Listen("no json")) Assert.Equal("Unknown error", Send("a2"));
+        using (LauncherNet.Listen("/getLicense", "{\"status\":\"420\"}")) Assert.Equal("Code limit reached", Send("a1"));
+        using (LauncherNet.Listen("/getLicense", "no json")) Assert.Equal("Unknown error", Send("a2"));
         LauncherNet.Closed();
         Assert.Equal("No internet connection", Send("a3"));
         Assert.Equal("", PlayerPrefs.GetString("KeyCode"));
@@ -85,7 +85,7 @@ public class KeyCodeWindowTests : EngineTest
         AppPlayerPrefs.language = "ES";
         OpenWindow();
         UIPopupList list = Find<UIPopupList>("LanguageList");
-        Assert.Equal(3, list.items.Count);
+        Assert.Equal(new[] { "Inglés", "Español", "Árabe" }, list.items);
         Assert.Equal("ES", AppPlayerPrefs.language);
         Assert.Equal("Idioma", Find<UILabel>("LanguageLabel").text);
         list.value = list.items[2];

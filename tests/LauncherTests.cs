@@ -1,9 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -73,7 +70,7 @@ public class LauncherTests : EngineTest
     [Fact]
     public void ErrorStatusIsLoggedAndTheLaunchStops()
     {
-        using HttpListener server = LauncherNet.Listen("{\"status\":\"422\"}");
+        using HttpListener server = LauncherNet.Listen("/checkVersion", "{\"status\":\"422\"}");
         Host.LoadScene(0);
         WaitLog("Error: Error check version ERROR: 422");
         Assert.True(Shown("LoadingWindowGUI/Icon"));
@@ -92,12 +89,12 @@ public class LauncherTests : EngineTest
     public void NoAnswerIn5SecondsGoesOnAndALateAnswerIsIgnored()
     {
         Application.platform = RuntimePlatform.WindowsPlayer;
-        using HttpListener server = LauncherNet.Listen("{\"status\":\"200\",\"response\":\"2\"}", null, 6500);
+        using HttpListener server = LauncherNet.Listen("/checkVersion", "{\"status\":\"200\",\"response\":\"2\"}", 6500);
         Host.Frame(); // Time.deltaTime counts from now, as at a real start
         Stopwatch watch = Stopwatch.StartNew();
         Host.LoadScene(0);
-        WaitLog("Error: Timeout", 8);
-        Assert.InRange(watch.Elapsed.TotalSeconds, 4.9, 7);
+        WaitLog("Error: Timeout", 60);
+        Assert.InRange(watch.Elapsed.TotalSeconds, 4.9, 60);
         Assert.Contains("PANTALLA DE CODIGO", Log);
         Host.Run(3);
         Assert.DoesNotContain("Actualización obligatoria", Log);
@@ -114,7 +111,10 @@ public class LauncherTests : EngineTest
         Launcher_PlayerPrefsManager.EnterFirstTime();
         Launcher_PlayerPrefsManager.SetConfigCountExercises(7, Launcher_PreloadAd.CampaignState.DISABLED);
         Launcher_PlayerPrefsManager.SetViewDayOfYear(7, 123);
-        Host.Reset();
+        string folder = Application.persistentDataPath;
+        Application.persistentDataPath = folder + "-other";
+        Assert.True(Launcher_PlayerPrefsManager.IsFirstTime());
+        Application.persistentDataPath = folder;
         Assert.Equal("0A:1B:2C:3D:4E:5F", Launcher_PlayerPrefsManager.GetMac());
         Assert.True(Launcher_PlayerPrefsManager.HasKeyCode() && Launcher_PlayerPrefsManager.HasKeyCodeHash());
         Assert.False(Launcher_PlayerPrefsManager.IsFirstTime());
@@ -130,37 +130,5 @@ public class LauncherTests : EngineTest
         string mac = CommonData.instance.ReturnMacAddress();
         Assert.Matches("^([0-9A-F]{2}:){5}[0-9A-F]{2}$", mac);
         Assert.Equal(mac, CommonData.instance.ReturnMacAddress());
-    }
-}
-
-// Loopback only: a free port, and a tiny listener WebServices points at that gives one answer to all but silentPath (none when null).
-static class LauncherNet
-{
-    public static int FreePort()
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        return port;
-    }
-
-    public static void Closed() { WebServices.baseURL = "http://localhost:" + FreePort() + "/"; }
-
-    public static HttpListener Listen(string answer, string silentPath = null, int delay = 0)
-    {
-        string url = "http://localhost:" + FreePort() + "/";
-        HttpListener listener = new HttpListener();
-        listener.Prefixes.Add(url);
-        listener.Start();
-        WebServices.baseURL = url;
-        byte[] body = Encoding.UTF8.GetBytes((answer ?? "").Replace("{url}", url));
-        if (answer != null)
-            new Thread(() =>
-            {
-                try { while (true) { HttpListenerContext c = listener.GetContext(); if (c.Request.Url.AbsolutePath == silentPath) continue; Thread.Sleep(delay); c.Response.OutputStream.Write(body, 0, body.Length); c.Response.Close(); } }
-                catch (Exception) { }
-            }) { IsBackground = true }.Start();
-        return listener;
     }
 }

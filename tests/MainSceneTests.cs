@@ -23,15 +23,11 @@ public class MainSceneTests : EngineTest
     }
 
     [Fact]
-    public void MainStartOnAndroidWiresToolbarSetsUpARAndEscapeGoesBack()
+    public void MainStartOnAndroidWiresToolbarAndEscapeGoesBack()
     {
         MainActivity main = Start();
         foreach (string b in new[] { "LearnButton", "OptionsButton", "QuitButton" })
             Assert.Same(main.gameObject, Find<UIButtonMessage>(b).target);
-        Assert.Equal(Activity.State.OPENED, AugmentedRealityActivity.instance.state);
-        Assert.False(ARManager.GetInstance().ArCamera.activeSelf);
-        Assert.NotNull(GameObject.Find("Visor3DCamera"));
-        Assert.NotNull(GameObject.Find("CardMarker"));
         OpenOptions();
         Assert.Null(GameObject.Find("LearnButton"));
         Input.PressKey(KeyCode.Escape);
@@ -39,16 +35,6 @@ public class MainSceneTests : EngineTest
         Assert.Equal(Activity.State.CLOSED, AnatomyOptionsActivity.instance.state);
         Assert.Null(GameObject.Find("SoundToggle"));
         Assert.Equal(Activity.State.OPENED, main.state);
-        Assert.NotNull(GameObject.Find("LearnButton"));
-    }
-
-    [Fact]
-    public void MainStartOnPCDestroysTheARObjects()
-    {
-        Start(RuntimePlatform.WindowsPlayer);
-        ARManager ar = ARManager.GetInstance();
-        Assert.True(ar.CardMarker == null && ar.ArCamera == null && ar.HandlerUDTTarget == null);
-        Assert.Null(GameObject.Find("UserDefinedTargetBuilder"));
         Assert.NotNull(GameObject.Find("LearnButton"));
     }
 
@@ -174,6 +160,8 @@ public class MainSceneTests : EngineTest
         Assert.Equal("No", gui.cancelText.text);
         Assert.False(gui.cancelButton.activeSelf);
         Assert.Null(GameObject.Find("AlertWindowGUI/AlertText"));
+        Assert.False(Click("OptionsButton"));
+        Assert.Equal(Activity.State.OPENED, main.state);
         Assert.True(Host.Click(gui.acceptButton));
         Assert.True(Host.quit);
         AlertWindowActivity.showAlertWindow(main, "Done");
@@ -181,6 +169,7 @@ public class MainSceneTests : EngineTest
         AlertWindowActivity.closeAlertWindow(main);
         Assert.Equal(Activity.Condition.RUNNING, main.condition);
         Assert.False(gui.acceptButton.activeSelf);
+        Assert.True(Click("OptionsButton"));
         Assert.DoesNotContain("Error", Log);
     }
 

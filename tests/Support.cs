@@ -4,6 +4,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -47,13 +49,41 @@ public abstract class EngineTest : IDisposable
     // The web services stand-in on a free loopback port, with WebServices pointed at it.
     protected void StartWebServices()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = LauncherNet.FreePort();
         server = WebServicesServer.Start(port);
         WebServices.baseURL = "http://localhost:" + port + "/";
     }
 
     protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+}
+
+// Loopback only: a free port, and a tiny listener WebServices points at that answers the requests to one path and leaves the others unanswered.
+static class LauncherNet
+{
+    public static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    public static void Closed() { WebServices.baseURL = "http://localhost:" + FreePort() + "/"; }
+
+    public static HttpListener Listen(string path, string answer, int delay = 0)
+    {
+        string url = "http://localhost:" + FreePort() + "/";
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add(url);
+        listener.Start();
+        WebServices.baseURL = url;
+        byte[] body = Encoding.UTF8.GetBytes(answer.Replace("{url}", url));
+        new Thread(() =>
+        {
+            try { while (true) { HttpListenerContext c = listener.GetContext(); if (c.Request.Url.AbsolutePath != path) continue; Thread.Sleep(delay); c.Response.OutputStream.Write(body, 0, body.Length); c.Response.Close(); } }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+        return listener;
+    }
 }

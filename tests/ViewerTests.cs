@@ -110,7 +110,7 @@ public class ViewerTests : EngineTest
         Visor_Manager v = Viewer();
         foreach (S s in systems) v.loadMainSystem(s);
         GameObject[] shared = { v.mouth_group, v.teeth_group, v.pulmonary_veins_arteries, v.renal_veins_arteries };
-        System.Action<string> check = expected => { v.manageCommon_groups(); Assert.Equal(expected, States(shared)); };
+        System.Action<string> check = expected => Assert.Equal(expected, States(shared));
         v.loadMainSystem(S.DIGESTIVE_SYSTEM);
         Assert.Equal("100", States(v.digestive_system_group, v.respiratory_system_group, v.skeletal_system_group));
         check("1100");
@@ -123,7 +123,13 @@ public class ViewerTests : EngineTest
         check("0100");
         v.loadMainSystem(S.RESPIRATORY_SYSTEM);
         check("1110");
+        v.loadMainSystem(S.CIRCULATION_SYSTEM);
+        check("0011");
         v.loadMainSystem(S.EXCRETORY_SYSTEM);
+        check("0001");
+        v.activeSystem(false);
+        check("0000");
+        v.activeSystem(true);
         check("0001");
         v.addLinkedSystem(S.CIRCULATION_SYSTEM);
         Assert.Equal("11", States(v.circulatory_system_group, v.pulmonary_veins_arteries));

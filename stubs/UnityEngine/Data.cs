@@ -71,10 +71,7 @@ namespace UnityEngine
             Object asset;
             switch (Path.GetExtension(found).ToLowerInvariant())
             {
-                case ".wav":
-                case ".ogg": asset = new AudioClip(); break;
-                case ".png":
-                case ".jpg": asset = Texture2D.fromImage(bytes) ?? new Texture2D(0, 0); break;
+                case ".wav": asset = new AudioClip(); break;
                 default: asset = new TextAsset(bytes); break;
             }
             asset.name = Path.GetFileName(path);
@@ -89,7 +86,7 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
-    public enum TextureFormat { RGBA32, RGB24, DXT1, DXT5 }
+    public enum TextureFormat { DXT1 }
 
     public class Texture : Object
     {

@@ -283,7 +283,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, KeypadEnter, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Return, Escape, KeypadEnter }
 
     public struct Touch
     {
@@ -304,12 +304,8 @@ namespace UnityEngine
         {
             switch (name)
             {
-                case "escape": return GetKeyDown(KeyCode.Escape);
                 case "return": return GetKeyDown(KeyCode.Return);
                 case "enter": return GetKeyDown(KeyCode.KeypadEnter);
-                case "space": return GetKeyDown(KeyCode.Space);
-                case "backspace": return GetKeyDown(KeyCode.Backspace);
-                case "tab": return GetKeyDown(KeyCode.Tab);
             }
             throw new ArgumentException("Input Key named: " + name + " is unknown");
         }

@@ -13,10 +13,8 @@ using System.Web;
 
 public static class WebServicesServer
 {
-    public static string publishedVersion, lowestVersion;
     private static JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-    private static string encryptKey;
-    private static int settingsPort;
+    private static string publishedVersion, lowestVersion, encryptKey;
 
     private static string DataFile(string name)
     {
@@ -27,9 +25,8 @@ public static class WebServicesServer
     {
         if (encryptKey != null) return;
         JsonElement s = JsonDocument.Parse(File.ReadAllText(DataFile("settings.json"))).RootElement;
-        settingsPort = s.GetProperty("port").GetInt32();
-        publishedVersion ??= s.GetProperty("publishedVersion").GetString();
-        lowestVersion ??= s.GetProperty("lowestVersion").GetString();
+        publishedVersion = s.GetProperty("publishedVersion").GetString();
+        lowestVersion = s.GetProperty("lowestVersion").GetString();
         encryptKey = s.GetProperty("encryptKey").GetString();
     }
 
@@ -42,16 +39,6 @@ public static class WebServicesServer
         listener.Start();
         new Thread(() => Serve(listener)) { IsBackground = true }.Start();
         return listener;
-    }
-
-    public static void Main()
-    {
-        LoadSettings();
-        string env = Environment.GetEnvironmentVariable("WEBSERVICES_PORT");
-        int port = string.IsNullOrEmpty(env) ? settingsPort : int.Parse(env);
-        Start(port);
-        Console.WriteLine("Web services stand-in listening on http://localhost:" + port + "/");
-        Thread.Sleep(Timeout.Infinite);
     }
 
     private static void Serve(HttpListener listener)
@@ -85,23 +72,11 @@ public static class WebServicesServer
         NameValueCollection form = HttpUtility.ParseQueryString(body);
         if (path == "/getLicense") Reply(ctx, "403", "Invalid license code");
         else if (path == "/checkVersion") CheckVersion(ctx, form);
-        else Communication(ctx, form);
-    }
-
-    private static bool Missing(HttpListenerContext ctx, NameValueCollection form, params string[] fields)
-    {
-        foreach (string f in fields)
-        {
-            if (form[f] != null) continue;
-            Reply(ctx, "422", "Missing field " + f);
-            return true;
-        }
-        return false;
+        else Communication(ctx);
     }
 
     private static void CheckVersion(HttpListenerContext ctx, NameValueCollection form)
     {
-        if (Missing(ctx, form, "idApplication", "idPlatform", "version", "hash")) return;
         string version = form["version"];
         string hash = Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(form["idApplication"] + form["idPlatform"] + version + encryptKey)));
         if (form["hash"] != hash) Reply(ctx, "200", "-2");
@@ -124,9 +99,8 @@ public static class WebServicesServer
         return 0;
     }
 
-    private static void Communication(HttpListenerContext ctx, NameValueCollection form)
+    private static void Communication(HttpListenerContext ctx)
     {
-        if (Missing(ctx, form, "hash", "idApp", "idPlatform", "language")) return;
         JsonArray campaigns = JsonNode.Parse(File.ReadAllText(DataFile("campaigns.json"))).AsArray();
         foreach (JsonNode c in campaigns) c["image"] = "http://" + ctx.Request.Headers["Host"] + "/images/blank.png";
         Reply(ctx, "200", campaigns.ToJsonString(jsonOptions));
