@@ -10,8 +10,9 @@ public class FormulaUtils
 	
 	
 	/// <summary>
-	/// An operator's index in this array is its precedence, lowest first. _operations must stay
-	/// aligned with it entry by entry.
+	/// An operator's index in this array gives its precedence, lowest first, except that "-" and "+"
+	/// share one rank and "/" and "*" share the next. _operations must stay aligned with it entry
+	/// by entry.
 	/// </summary>
 	private string[] _operators = { "-", "+", "/", "*", "^", "R", "S" };
 		
@@ -108,8 +109,10 @@ public class FormulaUtils
 	}
 	
 	/// <summary>
-	/// Uses a number stack and an operator stack. A pending operator is reduced only when it ranks
-	/// strictly above the incoming one. For 2*3+4, "+" reduces "*" to 6 and the result is 10.
+	/// Uses a number stack and an operator stack. An incoming "-", "+", "/" or "*" reduces the pending
+	/// operators of its own rank or above, so these run left to right: for 10-2-3, the second "-"
+	/// reduces 10-2 to 8 and the result is 5. An incoming "^", "R" or "S" reduces only what ranks
+	/// strictly above it, so 2^3^2 = 2^9.
 	/// </summary>
 	private double EvaluateExpressionRecursive(string expression, Dictionary<string, double> variableValues)
 	{
@@ -145,7 +148,8 @@ public class FormulaUtils
 			}
 			else if (Array.IndexOf(_operators, token) >= 0)
 			{
-				while (operStack.Count > 0 && Array.IndexOf(_operators, token) < Array.IndexOf(_operators,operStack.Peek()))
+				int incoming = Array.IndexOf(_operators, token);
+				while (operStack.Count > 0 && (incoming < 4 ? incoming / 2 <= Array.IndexOf(_operators, operStack.Peek()) / 2 : incoming < Array.IndexOf(_operators,operStack.Peek())))
 				{
 					string op = operStack.Pop();
 					double arg2 = numberStack.Pop();

@@ -11,13 +11,15 @@ public class UtilityTests : EngineTest
     static double Calc(string e, Dictionary<string, double> v = null) { return new FormulaUtils().Calculate(new FormulaClass { expression = e }, v); }
 
     [Fact]
-    public void FormulaPrecedenceReducesOnlyWhatRanksStrictlyAbove()
+    public void FormulaAddSubtractAndMultiplyDivideRunLeftToRightBelowPowers()
     {
         Assert.Equal(10, Calc("2*3+4"));
         Assert.Equal(14, Calc("2+3*4"));
-        Assert.Equal(11, Calc("10-2-3"));
-        Assert.Equal(-5, Calc("2-3+4"));
-        Assert.Equal(2, Calc("8/2*2"));
+        Assert.Equal(5, Calc("10-2-3"));
+        Assert.Equal(3, Calc("2-3+4"));
+        Assert.Equal(8, Calc("8/2*2"));
+        Assert.Equal(2, Calc("8/2/2"));
+        Assert.Equal(512, Calc("2^3^2"));
     }
 
     [Fact]
