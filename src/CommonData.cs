@@ -74,6 +74,7 @@ public class CommonData : MonoBehaviour {
         else
         {
             Destroy(gameObject);
+            return;
         }
 
         _instance = this;
@@ -190,6 +191,7 @@ public class CommonData : MonoBehaviour {
 
 				if(versionReply == -2){
 					Debug.LogError("invalid hash");
+					setPlatformBehaviour();
 				}else if(versionReply == 0){//Última versión que tenía el programa
 					Debug.Log("Estas actualizado");
 					setPlatformBehaviour();
@@ -211,9 +213,11 @@ public class CommonData : MonoBehaviour {
 			else if (status == "422")
 			{
 				Debug.LogError("Error check version ERROR: " + status);
+				setPlatformBehaviour();
 			}
 			else{
 				Debug.LogError("Error check version ERROR: " + status);
+				setPlatformBehaviour();
 			}
         }
         else

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;
+using System.Globalization;
 using System.Collections.Generic;
 
 
@@ -164,9 +165,9 @@ public class FormulaUtils
 			}
 			else
 			{
-				// Anything else is parsed as a number with the current culture. Non-numeric text
-				// throws FormatException.
-				numberStack.Push(double.Parse(token));
+				// Anything else is parsed as a number with "." as the decimal point, whatever the
+				// culture. Non-numeric text throws FormatException.
+				numberStack.Push(double.Parse(token, CultureInfo.InvariantCulture));
 			}
 			i++;
 		}

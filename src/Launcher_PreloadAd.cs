@@ -117,6 +117,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
         {
             Debug.LogError("(Cargando campañas) Error en la conexion cliente->WebService ERROR:" + _downloaded_Web.error);
         }           
+        _downloaded_Web.Dispose();
     }
 
 	IEnumerator LoadImage(string url){		
@@ -130,9 +131,11 @@ public class Launcher_PreloadAd : MonoBehaviour {
 
 		try
 		{		
-			adtexture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+			Texture2D loaded = www.texture;
+			adtexture = new Texture2D(loaded.width, loaded.height, TextureFormat.DXT1, false);
 
 			www.LoadImageIntoTexture(adtexture as Texture2D);	
+			Destroy(loaded);
 			
 			imangeAdLoaded = true;
 		}
@@ -168,7 +171,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
 
 			for (int i = 0; i < adCampaigns.Count; i++) {
 				if ( adCampaigns[i].currentCompaignState ==CampaignState.WAITING ) {
-					if(7+ adCampaigns[i].dayOfYear < days){
+					if(adCampaigns[i].dayOfYear <= dayOfYear){
 						if( 7+ adCampaigns[i].dayOfYear < dayOfYear){
 							enabledCampaigns.Add(adCampaigns[i]);
 						}

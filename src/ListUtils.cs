@@ -8,7 +8,7 @@ public class ListUtils : MonoBehaviour
 
 	protected static ListUtils instance;
 	public static ListUtils getInstance(){
-		if( instance == null)
+		if( (object)instance == null)
 		{
 			instance = new ListUtils( )	;	
 		}

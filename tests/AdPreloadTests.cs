@@ -53,16 +53,14 @@ public class AdPreloadTests : EngineTest
     [Fact]
     public void WaitingCampaignsComeBackAfterSevenDays()
     {
-        // On the year's last day the wrap rule takes any view of the last seven days as last year's.
-        int lastDay = DateTime.IsLeapYear(DateTime.Now.Year) ? 366 : 365;
-        Assert.Equal(today < lastDay ? new[] { 1 } : new[] { 1, 2 }, Choices(1, today - 8, 1, today - 7));
+        Assert.Equal(new[] { 1 }, Choices(1, today - 8, 1, today - 7));
     }
 
     [Fact]
     public void ViewDayWrapsAroundTheYearEnd()
     {
         int lastDay = DateTime.IsLeapYear(DateTime.Now.Year) ? 366 : 365;
-        Assert.Equal(new[] { today > 7 ? 2 : 0 }, Choices(2, 0, 1, lastDay));
+        Assert.Equal(new[] { today > 7 && today < lastDay ? 2 : 0 }, Choices(2, 0, 1, lastDay));
     }
 
     [Fact]

@@ -22,6 +22,9 @@ public class LauncherTests : EngineTest
         Assert.False(Shown("LoadingWindowGUI/Icon"));
         Assert.True(Host.RunUntil(MainScene, 8));
         Assert.Equal(1, PlayerPrefs.GetInt("IsFirstTime"));
+        CommonData data = CommonData.instance;
+        Host.LoadScene(0);
+        Assert.True(data == CommonData.instance && data != null);
     }
 
     [Fact]
@@ -57,23 +60,24 @@ public class LauncherTests : EngineTest
     }
 
     [Fact]
-    public void InvalidHashIsLoggedAndTheLaunchStops()
+    public void InvalidHashIsLoggedAndTheLaunchGoesOn()
     {
         StartWebServices();
         Host.LoadScene(0);
         CommonData.instance.platform = CommonData.platform_Types.PC_MAC; // idPlatform is clamped to 4, the hash keeps 5
         WaitLog("Error: invalid hash");
-        Assert.True(Shown("LoadingWindowGUI/Icon"));
-        Assert.False(Shown("UpdateButton"));
+        Assert.False(Shown("LoadingWindowGUI/Icon") || Shown("UpdateButton"));
+        Assert.True(Host.RunUntil(MainScene, 8));
     }
 
     [Fact]
-    public void ErrorStatusIsLoggedAndTheLaunchStops()
+    public void ErrorStatusIsLoggedAndTheLaunchGoesOn()
     {
         using HttpListener server = LauncherNet.Listen("/checkVersion", "{\"status\":\"422\"}");
         Host.LoadScene(0);
         WaitLog("Error: Error check version ERROR: 422");
-        Assert.True(Shown("LoadingWindowGUI/Icon"));
+        Assert.False(Shown("LoadingWindowGUI/Icon"));
+        Assert.True(Host.RunUntil(MainScene, 8));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,10 @@ public class UtilityTests : EngineTest
         Assert.Equal(8, Calc("8/2*2"));
         Assert.Equal(2, Calc("8/2/2"));
         Assert.Equal(512, Calc("2^3^2"));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+        Assert.Equal(3, Calc("1.5*2"));
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]
