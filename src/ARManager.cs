@@ -186,13 +186,13 @@ public class ARManager : MonoBehaviour
         ARenabled = false;
     }
 
-    protected virtual IEnumerator attachToMarker(GameObject markerAattach, float offset, float scale)
+    protected virtual IEnumerator attachToMarker(GameObject markerAttach, float offset, float scale)
     {    
         yield return new WaitForEndOfFrame();
 
-        if (_objectAttach != null && markerAattach)
+        if (_objectAttach != null && markerAttach)
         {
-            _objectAttach.transform.parent = markerAattach.transform;
+            _objectAttach.transform.parent = markerAttach.transform;
 
 			Transform lightObjectAttach = _objectAttach.transform.FindChild("lights");
 			if(lightObjectAttach != null)
@@ -206,13 +206,13 @@ public class ARManager : MonoBehaviour
             _objectAttach.transform.localPosition = new Vector3(0f, offset, 0f);
             _objectAttach.SetActive (true);
 
-            if (markerAattach.GetComponent<MyTrackableEventHandler>().warper_visible)
+            if (markerAttach.GetComponent<MyTrackableEventHandler>().warper_visible)
             {
-                markerAattach.GetComponent<MyTrackableEventHandler>().showChild();
+                markerAttach.GetComponent<MyTrackableEventHandler>().showChild();
             }
             else
             {
-                markerAattach.GetComponent<MyTrackableEventHandler>().hideChild();
+                markerAttach.GetComponent<MyTrackableEventHandler>().hideChild();
             }
         }
     }

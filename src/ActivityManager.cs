@@ -12,13 +12,13 @@ public class ActivityManager {
 	}
 
 		// Singleton of the class
-	protected static ActivityManager _instante = null;
+	protected static ActivityManager _instance = null;
 
 	public static ActivityManager getInstance() {
-		if( _instante == null ) {
-			_instante = new ActivityManager();
+		if( _instance == null ) {
+			_instance = new ActivityManager();
 		}
-		return _instante;
+		return _instance;
 	}
 
 		// All activities of the game

@@ -49,7 +49,7 @@ public class CommonData : MonoBehaviour {
     public Delegate ShowLoading;
     public Delegate HideLoading;
 
-    private float startTimeMaxWaiAd = -1;
+    private float startTimeMaxWaitAd = -1;
     public float maxWaitTimeLoadAd = 8;
 
 	[Header("Loader details")]
@@ -87,7 +87,7 @@ public class CommonData : MonoBehaviour {
         GameObject.Find("UI Root").transform.FindChildByName("Camera").GetComponent<UICamera>().useMouse = false;
 
 
-        startTimeMaxWaiAd = Time.time;
+        startTimeMaxWaitAd = Time.time;
     }
 
     void Update()
@@ -108,10 +108,10 @@ public class CommonData : MonoBehaviour {
 
         if (!launchingScene && ((loadLoaderSceneRequested && !Launcher_PreloadAd.instance.isLoadingAd) ||
             (loadLoaderSceneRequested && Launcher_PreloadAd.instance.isLoadingAd && 
-            (Launcher_PreloadAd.instance.imangeAdLoaded || maxWaitTimeLoadAd < (Time.time - startTimeMaxWaiAd))
+            (Launcher_PreloadAd.instance.imageAdLoaded || maxWaitTimeLoadAd < (Time.time - startTimeMaxWaitAd))
             )))
         {
-            if (!Launcher_PreloadAd.instance.imangeAdLoaded)
+            if (!Launcher_PreloadAd.instance.imageAdLoaded)
             {
                 Launcher_PreloadAd.instance.loadingTimeOut = true;
             }

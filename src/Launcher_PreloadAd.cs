@@ -8,7 +8,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
     [HideInInspector]
     public Texture adtexture= null;
 
-    public bool imangeAdLoaded=false;
+    public bool imageAdLoaded=false;
     public bool isLoadingAd =false;
     public bool loadingTimeOut = false;
 
@@ -137,7 +137,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
 			www.LoadImageIntoTexture(adtexture as Texture2D);	
 			Destroy(loaded);
 			
-			imangeAdLoaded = true;
+			imageAdLoaded = true;
 		}
 		catch{
 		}
@@ -148,7 +148,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
 	public AdCampaign GetAdCampaign(){
 		List<AdCampaign> enabledCampaigns = new List<AdCampaign>();
 		for (int i = 0; i < adCampaigns.Count; i++) {
-			if ( adCampaigns[i].currentCompaignState == CampaignState.ENABLED ) {
+			if ( adCampaigns[i].currentCampaignState == CampaignState.ENABLED ) {
 				enabledCampaigns.Add(adCampaigns[i]);
 			}
 		}
@@ -170,7 +170,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
 			int dayOfYear = DateTime.Now.DayOfYear;
 
 			for (int i = 0; i < adCampaigns.Count; i++) {
-				if ( adCampaigns[i].currentCompaignState ==CampaignState.WAITING ) {
+				if ( adCampaigns[i].currentCampaignState ==CampaignState.WAITING ) {
 					if(adCampaigns[i].dayOfYear <= dayOfYear){
 						if( 7+ adCampaigns[i].dayOfYear < dayOfYear){
 							enabledCampaigns.Add(adCampaigns[i]);
@@ -202,7 +202,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
     public class AdCampaign
     {
         public int id;
-		public CampaignState currentCompaignState;
+		public CampaignState currentCampaignState;
 
 		public string text;
 		public string link;
@@ -213,12 +213,12 @@ public class Launcher_PreloadAd : MonoBehaviour {
         public AdCampaign(int id, string text, string link,  string urlImage)
         {
             this.id = id;
-			currentCompaignState = Launcher_PlayerPrefsManager.GetCampaignState (id);
+			currentCampaignState = Launcher_PlayerPrefsManager.GetCampaignState (id);
 			this.text = text;
 			this.link = link;
 			this.urlImage = urlImage;
 
-			if (currentCompaignState == Launcher_PreloadAd.CampaignState.ENABLED) {
+			if (currentCampaignState == Launcher_PreloadAd.CampaignState.ENABLED) {
 				Launcher_PlayerPrefsManager.SetViewDayOfYear (id, DateTime.Now.DayOfYear);
 				dayOfYear = DateTime.Now.DayOfYear;
 			}else{

@@ -36,7 +36,7 @@ public class ManagerMBUs
         MatrixParserCSV matrix = MatrixParserCSV.Instance;
         matrix.file = "Matrix";
         ICollection<string> organs = matrix.getRowsKeys();
-        foreach (string column in matrix.getColumsKeys())
+        foreach (string column in matrix.getColumnsKeys())
         {
             List<MBU> list = new List<MBU>();
             foreach (string organ in organs)

@@ -9,14 +9,14 @@ public class MathFunctions
 	{}
 	
 	/// <summary>
-	/// Counts down from the smaller operand, so gdc(12,18) tries 12, 11, ... and returns 6. If the
+	/// Counts down from the smaller operand, so gcd(12,18) tries 12, 11, ... and returns 6. If the
 	/// smaller operand is 0 or negative, the result is 0.
 	/// </summary>
-	public static int gdc (int x, int y)
+	public static int gcd (int x, int y)
 	{
-		int gdc = (x > y) ? y : x;
+		int gcd = (x > y) ? y : x;
 		
-		for (int i = gdc; i >= 1; --i) {
+		for (int i = gcd; i >= 1; --i) {
 			
 			if (((x % i) == 0) && ((y % i) == 0))
 				return i;
@@ -29,9 +29,9 @@ public class MathFunctions
 	public static int lcm(int x, int y){
 
 		try{
-			// A gdc of 0 throws DivideByZeroException, which is caught and returns 0. Example:
+			// A gcd of 0 throws DivideByZeroException, which is caught and returns 0. Example:
 			// lcm(4,6) = 24/2 = 12.
-			return Mathf.Abs(x*y)/(gdc(x,y));
+			return Mathf.Abs(x*y)/(gcd(x,y));
 		}catch(Exception){
 			return 0;
 		}

@@ -24,11 +24,11 @@ public class MatrixParserCSV
         _key_column_id = new Dictionary<string, int>();
     }
 
-    protected static MatrixParserCSV _instante = null;
+    protected static MatrixParserCSV _instance = null;
 	public static MatrixParserCSV Instance{get {
-			if (_instante == null)
-				_instante = new MatrixParserCSV ();
-			return MatrixParserCSV._instante;
+			if (_instance == null)
+				_instance = new MatrixParserCSV ();
+			return MatrixParserCSV._instance;
 		}
 	}
 
@@ -138,7 +138,7 @@ public class MatrixParserCSV
         return _data[row][column];
     }
 
-    public ICollection<string> getColumsKeys() {
+    public ICollection<string> getColumnsKeys() {
         List<string> data = new List<string>();
         for (int i = 1; i < _data[0].Length; i++)
         {

@@ -138,7 +138,7 @@ public abstract class OptionsActivity : Activity
 	{
 		if (AppPlayerPrefs.language != "ES") {
 			optionsGUI_Control.SetLoadingText (true, AppPlayerPrefs.Languages.ES.ToString ());
-			StartCoroutine (saveLanguageCorroutine (AppPlayerPrefs.Languages.ES));
+			StartCoroutine (saveLanguageCoroutine (AppPlayerPrefs.Languages.ES));
 		}
 	}
 	/// <summary>
@@ -148,7 +148,7 @@ public abstract class OptionsActivity : Activity
 	{
 		if (AppPlayerPrefs.language != "EN") {
 			optionsGUI_Control.SetLoadingText (true, AppPlayerPrefs.Languages.EN.ToString ());
-			StartCoroutine (saveLanguageCorroutine (AppPlayerPrefs.Languages.EN));
+			StartCoroutine (saveLanguageCoroutine (AppPlayerPrefs.Languages.EN));
 		}
 	}
 	/// <summary>
@@ -158,7 +158,7 @@ public abstract class OptionsActivity : Activity
 	{
 		if (AppPlayerPrefs.language != "AR") {
 			optionsGUI_Control.SetLoadingText (true, AppPlayerPrefs.Languages.AR.ToString ());
-			StartCoroutine (saveLanguageCorroutine (AppPlayerPrefs.Languages.AR));
+			StartCoroutine (saveLanguageCoroutine (AppPlayerPrefs.Languages.AR));
 		}
 	}
 	/// <summary>
@@ -168,7 +168,7 @@ public abstract class OptionsActivity : Activity
 	{
 		if (AppPlayerPrefs.language != "EL") {
 			optionsGUI_Control.SetLoadingText (true, AppPlayerPrefs.Languages.EL.ToString ());
-			StartCoroutine (saveLanguageCorroutine (AppPlayerPrefs.Languages.EL));
+			StartCoroutine (saveLanguageCoroutine (AppPlayerPrefs.Languages.EL));
 		}
 	}
 	/// <summary>
@@ -178,7 +178,7 @@ public abstract class OptionsActivity : Activity
 	{
 		if (AppPlayerPrefs.language != "PT_BR") {
 			optionsGUI_Control.SetLoadingText (true, AppPlayerPrefs.Languages.PT_BR.ToString ());
-			StartCoroutine (saveLanguageCorroutine (AppPlayerPrefs.Languages.PT_BR));
+			StartCoroutine (saveLanguageCoroutine (AppPlayerPrefs.Languages.PT_BR));
 		}
 	}
 	
@@ -187,7 +187,7 @@ public abstract class OptionsActivity : Activity
 	/// </summary>
 	/// <param name="lang">Indica el lenguaje a guardar</param>
 	/// <returns>Entrega generada por la corrutina</returns>
-	IEnumerator saveLanguageCorroutine(AppPlayerPrefs.Languages lang)
+	IEnumerator saveLanguageCoroutine(AppPlayerPrefs.Languages lang)
 	{
 		// Play sound toggle
 		SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);

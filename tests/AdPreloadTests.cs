@@ -38,7 +38,7 @@ public class AdPreloadTests : EngineTest
         Assert.True(Host.RunUntil(MainScene, 8));
         Launcher_PreloadAd ad = Launcher_PreloadAd.instance;
         Assert.Contains("Hay campañas disponibles desde el servidor", Log);
-        Assert.True(ad.imangeAdLoaded && !ad.loadingTimeOut);
+        Assert.True(ad.imageAdLoaded && !ad.loadingTimeOut);
         Assert.Equal(2, ad.adtexture.width);
         Assert.Contains(ad.currentCampaign.id, new[] { 1, 2 });
         Assert.Equal(today, PlayerPrefs.GetInt("WaitingDayOfYear_" + ad.currentCampaign.id));
@@ -72,6 +72,6 @@ public class AdPreloadTests : EngineTest
         Assert.True(Host.RunUntil(MainScene, 60));
         Assert.InRange(watch.Elapsed.TotalSeconds, 8.9, 60);
         Assert.True(Launcher_PreloadAd.instance.isLoadingAd && Launcher_PreloadAd.instance.loadingTimeOut);
-        Assert.False(Launcher_PreloadAd.instance.imangeAdLoaded);
+        Assert.False(Launcher_PreloadAd.instance.imageAdLoaded);
     }
 }

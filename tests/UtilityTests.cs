@@ -54,7 +54,7 @@ public class UtilityTests : EngineTest
     [Fact]
     public void MathFunctionsCalls()
     {
-        Assert.Equal(new[] { 6, 0, 12, 0 }, new[] { gdc(12, 18), gdc(0, 5), lcm(4, 6), lcm(0, 5) });
+        Assert.Equal(new[] { 6, 0, 12, 0 }, new[] { gcd(12, 18), gcd(0, 5), lcm(4, 6), lcm(0, 5) });
         var list = Enumerable.Range(0, 20).ToList();
         shuffle(list);
         Assert.Equal(Enumerable.Range(0, 20), list.OrderBy(i => i));
@@ -116,7 +116,7 @@ public class UtilityTests : EngineTest
         Assert.Equal("0", m.getValue("esophagus", "RESPIRATORY_SYSTEM"));
         Assert.Null(m.getValue("nothing", "DIGESTIVE_SYSTEM"));
         Assert.Equal("organ", m.getValue(0, 0));
-        Assert.Equal((10, "DIGESTIVE_SYSTEM"), (m.getColumsKeys().Count, m.getColumsKeys().First()));
+        Assert.Equal((10, "DIGESTIVE_SYSTEM"), (m.getColumnsKeys().Count, m.getColumnsKeys().First()));
         Assert.Equal((39, "renal_vein"), (m.getRowsKeys().Count, m.getRowsKeys().Last()));
         Assert.Equal("1", m.getValuesFromColumn("COMMON_GROUPS").Last());
         Assert.Equal(new[] { "1", "0", "0", "0", "0", "0", "0", "0", "0", "0" }, m.getValuesFromRow("esophagus"));
