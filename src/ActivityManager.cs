@@ -141,9 +141,9 @@ public class ActivityManager {
 		/// </summary>
 		/// <param name="exceptions">Exceptions.</param>
 	public void finishAll(params Activity[] exceptions) {
-		List <Activity> Ltmp = new List<Activity>(exceptions);
+		List <Activity> excludedActivities = new List<Activity>(exceptions);
 		foreach( Activity activity in _activities ) {
-			if( !Ltmp.Contains(activity) &&
+			if( !excludedActivities.Contains(activity) &&
 			   !activity.state.Equals(Activity.State.CLOSED) &&
 				!_activitiesNeverClose.Contains(activity) ) {
 				activity.finish();

@@ -63,7 +63,7 @@ public class Launcher_PlayerPrefsManager : MonoBehaviour {
 		PlayerPrefs.SetInt("IsFirstTime",1);
 	}
 
-    public static void SetConfigCountExercises(int idCampaign, Launcher_PreloadAd.CampaignState campaignState)
+    public static void SetCampaignState(int idCampaign, Launcher_PreloadAd.CampaignState campaignState)
     {
         PlayerPrefs.SetInt("Campaign_" + idCampaign, (int)campaignState);
     }

@@ -227,7 +227,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
         }
 
 		public void UseAdCampaign(int id){
-			Launcher_PlayerPrefsManager.SetConfigCountExercises (id, Launcher_PreloadAd.CampaignState.DISABLED);
+			Launcher_PlayerPrefsManager.SetCampaignState (id, Launcher_PreloadAd.CampaignState.DISABLED);
 		}
     }
 }

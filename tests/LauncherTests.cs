@@ -113,7 +113,7 @@ public class LauncherTests : EngineTest
         Launcher_PlayerPrefsManager.SetKeyCode("CODE");
         Launcher_PlayerPrefsManager.SetKeyCodeHash("hash");
         Launcher_PlayerPrefsManager.EnterFirstTime();
-        Launcher_PlayerPrefsManager.SetConfigCountExercises(7, Launcher_PreloadAd.CampaignState.DISABLED);
+        Launcher_PlayerPrefsManager.SetCampaignState(7, Launcher_PreloadAd.CampaignState.DISABLED);
         Launcher_PlayerPrefsManager.SetViewDayOfYear(7, 123);
         string folder = Application.persistentDataPath;
         Application.persistentDataPath = folder + "-other";
