@@ -5,7 +5,7 @@ public class AlertWindowActivity : Activity {
 	protected static AlertWindowActivity _instance;
 	public static AlertWindowActivity getInstance() {
 		if (_instance == null) {
-			_instance = (AlertWindowActivity)new GameObject("AlertWindow").gameObject.AddComponent<AlertWindowActivity>();
+			_instance = new GameObject("AlertWindow").gameObject.AddComponent<AlertWindowActivity>();
 			ActivityManager.getInstance().register(_instance);
 			moveToActivitiesGroup(_instance);
 			ActivityManager.getInstance().addActivityToExceptionList(_instance);

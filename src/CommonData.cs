@@ -154,7 +154,7 @@ public class CommonData : MonoBehaviour {
 		ShowLoading();
 		
 
-        WWWForm _form_To_Send = new WWWForm();;//formulario que envío al servidor
+        WWWForm _form_To_Send = new WWWForm();//formulario que envío al servidor
 
         Debug.Log("Verificando version del programa");
 

@@ -70,8 +70,7 @@ public class Launcher_PlayerPrefsManager : MonoBehaviour {
 
 	public static Launcher_PreloadAd.CampaignState GetCampaignState(int idCampaign)
     {
-		int state =  PlayerPrefs.GetInt("Campaign_" + idCampaign);
-		return (Launcher_PreloadAd.CampaignState) state;
+		return (Launcher_PreloadAd.CampaignState) PlayerPrefs.GetInt("Campaign_" + idCampaign);
     }
 
 	public static void SetViewDayOfYear(int idCampaign, int dayOfYear)

@@ -43,11 +43,7 @@ public class Launcher_PreloadAd : MonoBehaviour {
 
     IEnumerator InitializeWebServiceTimer()
     {
-        string _keyCodeHash = PlayerPrefs.GetString("KeyCodeHash");
-        string _keyCode = PlayerPrefs.GetString("KeyCode");
-        string MAC = string.Empty;
-
-        WWWForm _form_To_Send = new WWWForm();;//formulario que envío al servidor
+        WWWForm _form_To_Send = new WWWForm();//formulario que envío al servidor
 
 		string key = (int)CommonData.instance.platform + CommonData.instance.ApplicationID.ToString() + Language.CurrentLanguage().ToString().ToLower() + WebServices._encrypt_Key;
 

@@ -130,72 +130,63 @@ public class Visor_Manager : MonoBehaviour
             case AnatomySharedData.TYPE_SYSTEM.DIGESTIVE_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.digestive_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.digestive_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.digestive_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullDigestive.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.RESPIRATORY_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.respiration_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.respiration_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.respiration_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullRespiratory.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.SKELETAL_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.skeletal_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.skeletal_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.skeletal_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullSkeletal.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.MUSCULAR_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.muscular_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.muscular_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.muscular_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullMuscular.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.CIRCULATION_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.circulation_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.circulation_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.circulation_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullCirculation.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.CENTRAL_NERVOUS_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.nervous_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.nervous_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.nervous_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullNervous.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.EXCRETORY_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.excretor_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.excretor_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.excretor_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullExcretory.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.REPRODUCTIVE_BOY_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.reproductive_boy_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.reproductive_boy_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.reproductive_boy_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullReproductive.transform.position;
                 break;
             case AnatomySharedData.TYPE_SYSTEM.REPRODUCTIVE_GIRL_SYSTEM:
                 for (int i = 0; i < AnatomySharedData.reproductive_girl_system_links.Length; i++)
                 {
-                    AnatomySharedData.TYPE_SYSTEM auxNewSystem = AnatomySharedData.reproductive_girl_system_links[i];
-                    addLinkedList(auxNewSystem, isFemale);
+                    addLinkedList(AnatomySharedData.reproductive_girl_system_links[i], isFemale);
                 }
                 objNull.transform.position = nullReproductive.transform.position;
                 break;
@@ -368,8 +359,7 @@ public class Visor_Manager : MonoBehaviour
 
         for (int i = 0; i < listMbu.Length; i++)
         {
-            string auxMBuNameChild = listMbu[i].name;
-            if (auxMBuNameChild.Equals(auxName))
+            if (listMbu[i].name.Equals(auxName))
             {
                 listMbu[i].setGO(auxNChild, isLateralized);
                 break;
@@ -379,14 +369,12 @@ public class Visor_Manager : MonoBehaviour
 
     private GameObject findGameObjectInMainSystem(string name)
     {
-        bool find = false;
         GameObject rs = null;
         foreach (GameObject auxGameObj in mainSystem.ListGameObjects)
         {
             if (name.Equals(auxGameObj.name))
             {
                 rs = auxGameObj;
-                find = true;
                 break;
             }
         }
@@ -423,9 +411,7 @@ public class Visor_Manager : MonoBehaviour
                     bool hasRelation = false;
                     for (int j = 0; j < listMbu.Length; j++)
                     {
-                        string auxMBuNameChild = listMbu[j].name;
-
-                        if (auxMBuNameChild.Equals(auxName))
+                        if (listMbu[j].name.Equals(auxName))
                         {
                             hasRelation = true;
                             listMbu[j].setGO(auxGameObj.transform.GetChild(i).gameObject, isLateralized);
