@@ -19,7 +19,7 @@ public class LinealFSM  {
 	public delegate void OnLastState();
 		
 	
-	private int state = -1;
+	private int state = initState;
 	private readonly int maxStates;
 	private readonly string name;
 	
