@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class ActivityManager {
 
-		// Episilon of the singleton
+		// Constructor of the singleton
 	protected ActivityManager () {
 		_activities = new List<Activity>();
 		_activitiesNeverClose = new List<Activity>();
@@ -77,7 +77,7 @@ public class ActivityManager {
 	}
 
 		/// <summary>
-		/// The urgs of stack manages
+		/// Goes back to the previous activity of the stack, or asks to exit from the last one
 		/// </summary>
 	public void back() {
 		if(_activitiesStack.Count > 1) {

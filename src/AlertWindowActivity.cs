@@ -45,7 +45,7 @@ public class AlertWindowActivity : Activity {
 
 	public static void closeAlertWindow(Activity act) {
 		if (getInstance().lastActivity != act) {
-			Debug.LogError("La ventana de alertas esta siendo cerrada por una actividad diferente a la que la abriÃ³");
+			Debug.LogError("La ventana de alertas esta siendo cerrada por una actividad diferente a la que la abrió");
 		}
 
 		act.unfreeze();
