@@ -23,15 +23,15 @@ public class ListUtils : MonoBehaviour
 	public static IEnumerable<T> Shuffle<T>(IEnumerable<T> source)
 	{
 		var array = source.ToArray();
-		var e = new List<T>();
+		var shuffled = new List<T>();
 		for (var i = array.Length - 1; i >= 0; i--)
 		{
 			var swapIndex = Random.Range(0, i + 1);
-			e.Add(array[swapIndex]);
+			shuffled.Add(array[swapIndex]);
 			array[swapIndex] = array[i];
 		}
 
-		return e;
+		return shuffled;
 
 	}
 

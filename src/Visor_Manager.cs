@@ -659,14 +659,14 @@ public class Visor_Manager : MonoBehaviour
             digestive_system_group.SetActive(true);
             for (int i = 0; i < digestive_system_group.transform.childCount; i++)
             {
-                GameObject child1 = digestive_system_group.transform.GetChild(i).gameObject;
-                if (child1.name == "esophagus")
+                GameObject child = digestive_system_group.transform.GetChild(i).gameObject;
+                if (child.name == "esophagus")
                 {
-                    child1.SetActive(true);
+                    child.SetActive(true);
                 }
                 else
                 {
-                    child1.SetActive(false);
+                    child.SetActive(false);
                 }
             }
         }
@@ -674,8 +674,8 @@ public class Visor_Manager : MonoBehaviour
         {
             for (int i = 0; i < digestive_system_group.transform.childCount; i++)
             {
-                GameObject child1 = digestive_system_group.transform.GetChild(i).gameObject;
-                child1.SetActive(true);
+                GameObject child = digestive_system_group.transform.GetChild(i).gameObject;
+                child.SetActive(true);
             }
             digestive_system_group.SetActive(false);
         }
